@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FITSreaderWPF
+{
+    public partial class App : Application
+    {
+    }
+}
