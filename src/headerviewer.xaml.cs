@@ -1,4 +1,3 @@
-using CSharpFITS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
