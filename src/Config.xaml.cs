@@ -98,6 +98,7 @@ namespace FITSreaderWPF
                        
 
             set.ENCcpr2= Convert.ToDouble(tbENCcpr2.Text);
+            set.SidRate = Convert.ToDouble(tbSidRate.Text);
             set.SigmaMult = Convert.ToDouble(tbSigma.Text);
             set.starFindRange= Convert.ToDouble(tbstarFindRange.Text);
             set.RollerSize= Convert.ToDouble(tbRollerSize.Text);
