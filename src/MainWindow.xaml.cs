@@ -309,9 +309,9 @@ namespace FITSreaderWPF
         }
 
         /// <summary>
-        /// Returns {trimmed mean error, fraction of sidereal motion}. Values farther than one mean
-        /// absolute deviation from the mean are discarded before re-averaging. An empty list, or
-        /// every value rejected, yields NaN.
+        /// Returns {trimmed mean error, fraction of sidereal motion}. Values farther than the mean
+        /// absolute deviation times ErRangeMult from the mean are discarded before re-averaging. An
+        /// empty list, or every value rejected, yields NaN.
         /// </summary>
         double[] MeanErr(List<double> errs)
         {
@@ -332,7 +332,7 @@ namespace FITSreaderWPF
             var finalErs = new List<double>();
             foreach (var e in errs)
             {
-                if (Math.Abs(e - mean) <= meandev) { finalErs.Add(e); }
+                if (Math.Abs(e - mean) <= meandev * set.ErRangeMult) { finalErs.Add(e); }
             }
             double finalsum = 0;
             foreach (var e in finalErs)
