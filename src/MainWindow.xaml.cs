@@ -718,6 +718,9 @@ namespace FITSreaderWPF
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
+            var w = new Copyright(3000);
+            w.Owner = this;
+            w.Show();
         }
 
         private void Window_Closing(object sender, CancelEventArgs e)
