@@ -58,6 +58,8 @@ namespace FITSreaderWPF
         void Init()
         {
             tbDiskSize.Text = set.DiskSize.ToString();
+            rbPoint.IsChecked = set.CalcPoint;
+            rbTrack.IsChecked = set.CalcTrack;
             rtbConsole.Document.Blocks.Clear();
 
             statCheckrun = true;
