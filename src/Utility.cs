@@ -29,7 +29,7 @@ namespace FITSreaderWPF
             //fitsのheaderを使ってheaderクラス生成
             foreach (string k in Keys)
             {
-                Values.Add(k, Convert.ToDouble(h.FindCard(k).Value));
+                Values.Add(k, Convert.ToDouble(h.FindCard(k).Value, System.Globalization.CultureInfo.InvariantCulture));
             }
             BZERO = Values["BZERO"];
             BSCALE = Values["BSCALE"];

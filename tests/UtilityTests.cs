@@ -2,6 +2,7 @@ using FITSreaderWPF;
 using nom.tam.fits;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using Xunit;
@@ -62,7 +63,11 @@ namespace FITSreaderWPF.Tests
         {
             string path = WriteFrame(Cards);
             var fits = new Fits(path);
+            // FITS numbers keep their decimal point on a machine whose culture uses a comma.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             var header = new FITSreaderWPF.Header(fits.Stream);
+            CultureInfo.CurrentCulture = culture;
             var image = new ImageData(header.h);
             image.Read(fits.Stream);
             var data = (Array[])image.DataArray;
