@@ -253,8 +253,8 @@ namespace FITSreaderWPF
 
         /// <summary>
         /// Returns {diagonal error, x error, y error} in arcseconds per 10 minutes, relative to the
-        /// previous frame in time order. s.Num must be at least 1 and index both SortedStars and
-        /// dateobs.
+        /// previous frame in time order. s.Num must be at least 1 and is s's position in
+        /// SortedStars.
         /// </summary>
         double[] GetErrDiag(Star s, List<Star> SortedStars)
         {
@@ -262,7 +262,7 @@ namespace FITSreaderWPF
             double thisY = s.CentY - SortedStars[s.Num - 1].CentY;
             // Time step in minutes between this frame and the one before; a zero step divides by
             // zero below.
-            double dt = (dateobs[s.Num] - dateobs[s.Num - 1]).TotalMinutes;
+            double dt = (s.dateobs - SortedStars[s.Num - 1].dateobs).TotalMinutes;
             // In Point mode the real interval is ignored and each frame pair counts as exactly 10
             // minutes, so drift is taken per frame.
             if (set.CalcPoint) { dt = 10; }
@@ -289,7 +289,7 @@ namespace FITSreaderWPF
         double GetErrX(Star s, List<Star> SortedStars)
         {
             double thisX = s.CentX - SortedStars[s.Num - 1].CentX;
-            double dt = (dateobs[s.Num] - dateobs[s.Num - 1]).TotalMinutes;
+            double dt = (s.dateobs - SortedStars[s.Num - 1].dateobs).TotalMinutes;
             if (set.CalcPoint) { dt = 10; }
             thisX *= 10 / Math.Abs(dt);
 
@@ -301,7 +301,7 @@ namespace FITSreaderWPF
         double GetErrY(Star s, List<Star> SortedStars)
         {
             double thisY = s.CentY - SortedStars[s.Num - 1].CentY;
-            double dt = (dateobs[s.Num] - dateobs[s.Num - 1]).TotalMinutes;
+            double dt = (s.dateobs - SortedStars[s.Num - 1].dateobs).TotalMinutes;
             if (set.CalcPoint) { dt = 10; }
             thisY *= 10 / Math.Abs(dt);
 
@@ -374,19 +374,22 @@ namespace FITSreaderWPF
         }
 
         /// <summary>
-        /// date aliases dateobs, so Sort reorders dateobs itself; afterwards star[n] lines up with
-        /// the sorted dateobs rather than the load order. Two frames with equal DATE-OBS both map
-        /// to the first match from IndexOf.
+        /// date is a sorted copy, so dateobs keeps the load order in which it indexes star. Each
+        /// returned star is renumbered with its position in time order; frames with equal
+        /// DATE-OBS keep their load order.
         /// </summary>
         List<Star> starSort()//dictではなくリストー
         {
             var ret = new List<Star>();
-            var date = dateobs;
+            var date = new List<DateTime>(dateobs);
             date.Sort();
+            int n = -1;
             foreach (var d in date)
             {
-                int n = dateobs.IndexOf(d);
-                ret.Add(star[n]);
+                n = (n >= 0 && dateobs[n] == d) ? dateobs.IndexOf(d, n + 1) : dateobs.IndexOf(d);
+                var k = star[n];
+                k.Num = ret.Count;
+                ret.Add(k);
             }
             return ret;
         }
