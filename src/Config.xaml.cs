@@ -83,26 +83,34 @@ namespace FITSreaderWPF
 
         /// <summary>
         /// The fields are converted one after another with the current culture's number format. A
-        /// text that does not parse throws, stops the save, and keeps the window open.
+        /// text that does not parse stops the save with a message and keeps the window open.
         /// </summary>
         private void bSubmit_Click(object sender, RoutedEventArgs e)
         {
 
             set.BackgroundFilter = tbBackgroundFilter.Text;
 
-            set.bzero = Convert.ToDouble(tbBzero.Text);
-            set.bscale = Convert.ToDouble(tbBscale.Text);
-            set.ErRangeMult = Convert.ToDouble(tbErRangeMult.Text);
-            set.FocalLength = Convert.ToDouble(tbFocalLength.Text);
-            set.ENCcpr = Convert.ToDouble(tbENCcpr.Text);
-                       
+            try
+            {
+                set.bzero = Convert.ToDouble(tbBzero.Text);
+                set.bscale = Convert.ToDouble(tbBscale.Text);
+                set.ErRangeMult = Convert.ToDouble(tbErRangeMult.Text);
+                set.FocalLength = Convert.ToDouble(tbFocalLength.Text);
+                set.ENCcpr = Convert.ToDouble(tbENCcpr.Text);
+                           
 
-            set.ENCcpr2= Convert.ToDouble(tbENCcpr2.Text);
-            set.SidRate = Convert.ToDouble(tbSidRate.Text);
-            set.SigmaMult = Convert.ToDouble(tbSigma.Text);
-            set.starFindRange= Convert.ToDouble(tbstarFindRange.Text);
-            set.RollerSize= Convert.ToDouble(tbRollerSize.Text);
-            set.RollerSize2 = Convert.ToDouble(tbRollerSize2.Text);
+                set.ENCcpr2= Convert.ToDouble(tbENCcpr2.Text);
+                set.SidRate = Convert.ToDouble(tbSidRate.Text);
+                set.SigmaMult = Convert.ToDouble(tbSigma.Text);
+                set.starFindRange= Convert.ToDouble(tbstarFindRange.Text);
+                set.RollerSize= Convert.ToDouble(tbRollerSize.Text);
+                set.RollerSize2 = Convert.ToDouble(tbRollerSize2.Text);
+            }
+            catch
+            {
+                MessageBox.Show("A number is wrong.");
+                return;
+            }
 
             //Funktionen
             set.WEInv = (bool)cbWEInv.IsChecked;
