@@ -32,6 +32,7 @@ namespace FITSreaderWPF
         bool threadCancel = false;
         bool statCheckrun = false;
         bool reading = false;
+        bool processing = false;
         /// <summary>
         /// Keys are fresh arrays, so lookups by a new int[] never match an existing entry; the
         /// dictionary only accumulates one peak per frame until Clear.
@@ -179,15 +180,18 @@ namespace FITSreaderWPF
         {
             while (statCheckrun)
             {
-                if (star.Count > 0)
+                if (star.Count > 0 && !processing)
                 {
-                    // Calc is enabled once at least one star has been measured.
+                    // Calc is enabled once at least one star has been measured and no load is
+                    // running.
                     this.Dispatcher.Invoke(() => { bCalc.IsEnabled = true; });
                 }
                 else
                 {
                     this.Dispatcher.Invoke(() => { bCalc.IsEnabled = false; });
                 }
+                // File stays disabled during a load, whose worker shares the fields and lists.
+                this.Dispatcher.Invoke(() => { bFile.IsEnabled = !processing; });
 
                 if (header != null && header.Count > 0)
                 {
@@ -218,9 +222,9 @@ namespace FITSreaderWPF
                     }
                 }
 
-                // Clear stays disabled while a frame is being analysed so buffers are not released
-                // under ReadData.
-                if (fits != null && !reading)
+                // Clear stays disabled while frames are loaded and calculated so buffers and lists
+                // are not released under ProcessAll.
+                if (fits != null && !processing)
                 {
                     try
                     {
@@ -715,6 +719,7 @@ namespace FITSreaderWPF
                 }
             }
             Calc();
+            processing = false;
         }
 
 
@@ -750,6 +755,7 @@ namespace FITSreaderWPF
             if (result == true)
             {
                 threadCancel = false;
+                processing = true;
                 ThreadPool.QueueUserWorkItem(ProcessAll, openFileDialog.FileNames);
 
             }
