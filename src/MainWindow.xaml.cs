@@ -468,6 +468,8 @@ namespace FITSreaderWPF
         /// </summary>
         public void ReadFile(string name)
         {
+            // The previous frame's file is closed before the next one replaces it.
+            if (fits != null) { fits.Close(); }
             fits = new Fits(name);
             header = new Header(fits.Stream);
             // When readFL is set, the focal length in the file overrides the stored setting for

@@ -20,10 +20,10 @@ namespace FITSreaderWPF
             InitializeComponent();
 
             this.header = header;
-            // Everything up to and including the first backslash is dropped. A path with no
-            // backslash is kept whole, since IndexOf returns -1 and the substring then starts at
-            // 0.
-            this.file = file.Substring(file.IndexOf('\\') + 1);
+            // Everything up to and including the last backslash is dropped, leaving the file
+            // name. A path with no backslash is kept whole, since LastIndexOf returns -1 and the
+            // substring then starts at 0.
+            this.file = file.Substring(file.LastIndexOf('\\') + 1);
         }
 
         private void Report(string text, double linespacing = 0.01)
