@@ -116,22 +116,22 @@ namespace FITSreaderWPF
         /// </summary>
         public double mode(double[] array)
         {
-            System.Collections.Generic.Dictionary<double, double> secondElement = new System.Collections.Generic.Dictionary<double, double>();
+            System.Collections.Generic.Dictionary<double, double> counts = new System.Collections.Generic.Dictionary<double, double>();
             foreach (double o in array)
             {
-                if (secondElement.ContainsKey(o))
+                if (counts.ContainsKey(o))
                 {
-                    secondElement[o]++;
+                    counts[o]++;
                 }
                 else
                 {
-                    secondElement.Add(o, 1);
+                    counts.Add(o, 1);
                 }
             }
             double num = -1, ret = -1;
-            foreach (var k in secondElement.Keys)
+            foreach (var k in counts.Keys)
             {
-                if (secondElement[k] > num) { num = secondElement[k]; ret = k; }
+                if (counts[k] > num) { num = counts[k]; ret = k; }
             }
             return ret;
         }
