@@ -143,8 +143,7 @@ namespace FITSreaderWPF
                 if (a < bottom) { bottom = a; }
             }
             DWL(string.Format("Top={0}, Bottom={1}", top, bottom));
-            double med = (top + bottom) / 2;
-            return med;
+            return (top + bottom) / 2;
         }
 
         /// <summary>
@@ -298,8 +297,7 @@ namespace FITSreaderWPF
             thisX *= 10 / Math.Abs(dt);
 
             thisX *= 206265 / set.FocalLength * (header.XPIXSZ * header.XBINNING) / 1000;
-            double ret = thisX;
-            return ret;
+            return thisX;
         }
 
         double GetErrY(Star s, List<Star> SortedStars)
@@ -310,8 +308,7 @@ namespace FITSreaderWPF
             thisY *= 10 / Math.Abs(dt);
 
             thisY *= 206265 / set.FocalLength * (header.YPIXSZ * header.YBINNING) / 1000;
-            double ret = thisY;
-            return ret;
+            return thisY;
         }
 
         /// <summary>
@@ -447,7 +444,6 @@ namespace FITSreaderWPF
             var G2 = finalret2[1];
             var R2 = finalret2[2];
             results.Clear();
-            results = new List<string>();
             results.Add(string.Format("\r\nErr/10min={0:f2}″ ({1:f2}′), Percentage={2:f3}%, F={3:f2}mm", finalEr, finalEr / 60, per * 100, set.FocalLength));
             results.Add(string.Format("\r\nGR={0:f4}, E/R={1:f0}", set.DiskSize / set.RollerSize, RNum));
             results.Add(string.Format("  GR TO [ {0:f2} ], E/R TO [ {1:f0} ]", G, R));
@@ -495,9 +491,7 @@ namespace FITSreaderWPF
             }
             if (ret != null)
             {
-                Star k;
-                k = new Star();
-                k = (Star)ret[0];
+                Star k = (Star)ret[0];
                 int thisN = k.Num;
                 double background = (double)ret[1];
                 double[] cent = Centroid(data, k, background, set.SigmaMult);
@@ -529,7 +523,7 @@ namespace FITSreaderWPF
         /// </summary>
         object[] FindStar(Array[] array)
         {
-            DWL(string.Format("XPIX={1}, YPIX={0}", array.Length.ToString(), array[0].Length.ToString()));
+            DWL(string.Format("XPIX={1}, YPIX={0}", array.Length, array[0].Length));
             var p = new Pix(array, set.bzero, set.bscale);
 
             var star_pixels = new List<double>();
@@ -814,7 +808,7 @@ namespace FITSreaderWPF
         /// </summary>
         private void cmHeader_Click(object sender, RoutedEventArgs e)
         {
-            Report(string.Format("Number of cards={0}", header.Count.ToString()));
+            Report(string.Format("Number of cards={0}", header.Count));
             if (header.Count > 0)
             {
                 var ws = new headerviewer(header, file);

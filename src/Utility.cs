@@ -147,8 +147,7 @@ namespace FITSreaderWPF
                 if (a < bottom) { bottom = a; }
 
             }
-            double med = (top + bottom) / 2;
-            return med;
+            return (top + bottom) / 2;
         }
 
         public double Max(double[] nums)
