@@ -7,7 +7,7 @@ using System.Windows.Input;
 namespace FITSreaderWPF
 {
     /// <summary>
-    /// Interaktionslogik für Config.xaml
+    /// Config.xaml の相互作用ロジック
     /// </summary>
     public partial class Config : Window
     {
@@ -50,7 +50,7 @@ namespace FITSreaderWPF
             tbRollerSize.Text = set.RollerSize.ToString();
             tbRollerSize2.Text = set.RollerSize2.ToString();
 
-            //Funktionen
+            //機能
             cbWEInv.IsChecked = set.WEInv;
             cbDiagEr.IsChecked = set.DiagEr;
             cbreadFL.IsChecked = set.readFL;
@@ -112,7 +112,7 @@ namespace FITSreaderWPF
                 return;
             }
 
-            //Funktionen
+            //機能
             set.WEInv = (bool)cbWEInv.IsChecked;
             set.DiagEr = (bool)cbDiagEr.IsChecked;
             set.readFL = (bool)cbreadFL.IsChecked;

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 namespace FITSreaderWPF
 {
     /// <summary>
-    /// Interaktionslogik für Copyright.xaml
+    /// Copyright.xaml の相互作用ロジック
     /// </summary>
     public partial class Copyright : Window
     {

@@ -8,7 +8,7 @@ using System.Windows.Documents;
 namespace FITSreaderWPF
 {
     /// <summary>
-    /// Interaktionslogik für headerviewer.xaml
+    /// headerviewer.xaml の相互作用ロジック
     /// </summary>
     public partial class headerviewer : Window
     {
